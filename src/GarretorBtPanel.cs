@@ -61,7 +61,7 @@ namespace RalmeNo
         /// Positions inside each BtList entry. The text pairs follow each other so that TextOff +
         /// 2*language selects Chinese (9, 10) or English (11, 12).
         /// </summary>
-        private enum BtPara
+        internal enum BtPara
         {
             Column = 0,
             Row = 1,
