@@ -437,6 +437,10 @@ namespace RalmeNo
                     }
                     else
                     {
+                        for (int i = 0; i < cellCount; ++i)
+                        {
+                            data.Columns.Add();
+                        }
                         startRow = sheet.FirstRowNum;
                     }
 
