@@ -18,7 +18,6 @@ namespace RalmeNo
             Text = title;
             Width = 800;
             Height = 500;
-            StartPosition = FormStartPosition.CenterParent;
 
             grid.Dock = DockStyle.Fill;
             grid.AllowUserToAddRows = true;
