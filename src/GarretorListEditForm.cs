@@ -1,7 +1,9 @@
+using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
+using System.Windows.Forms.Design;
 
 namespace RalmeNo
 {
@@ -13,7 +15,20 @@ namespace RalmeNo
     {
         private DataGridView grid = new DataGridView();
 
-        public GarretorListEditForm(string title, string[] columns, IEnumerable<IEnumerable> rows)
+        /// <summary>
+        /// Shows the dialog through the designer's editor service: the grid rows on OK, null on
+        /// Cancel.
+        /// </summary>
+        public static List<List<object>> Edit(IServiceProvider provider, string title, string[] columns, IEnumerable<IEnumerable> rows)
+        {
+            IWindowsFormsEditorService service = (IWindowsFormsEditorService)provider.GetService(typeof(IWindowsFormsEditorService));
+            using (GarretorListEditForm form = new GarretorListEditForm(title, columns, rows))
+            {
+                return service.ShowDialog(form) == DialogResult.OK ? form.GetRows() : null;
+            }
+        }
+
+        private GarretorListEditForm(string title, string[] columns, IEnumerable<IEnumerable> rows)
         {
             Text = title;
             Width = 800;
@@ -60,7 +75,7 @@ namespace RalmeNo
         /// <summary>
         /// The values of every grid row, the row for new entries left out.
         /// </summary>
-        public List<List<object>> GetRows()
+        private List<List<object>> GetRows()
         {
             List<List<object>> rows = new List<List<object>>();
             foreach (DataGridViewRow row in grid.Rows)

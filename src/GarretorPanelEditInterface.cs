@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing.Design;
-using System.Windows.Forms;
-using System.Windows.Forms.Design;
 
 namespace RalmeNo
 {
@@ -20,15 +18,7 @@ namespace RalmeNo
 
         public override object EditValue(ITypeDescriptorContext context, IServiceProvider provider, object value)
         {
-            IWindowsFormsEditorService service = (IWindowsFormsEditorService)provider.GetService(typeof(IWindowsFormsEditorService));
-            using (GarretorListEditForm form = new GarretorListEditForm("按键设计", Enum.GetNames(typeof(GarretorBtPanel.BtPara)), (List<List<object>>)value))
-            {
-                if (service.ShowDialog(form) != DialogResult.OK)
-                {
-                    return value;
-                }
-                return form.GetRows();
-            }
+            return (object)GarretorListEditForm.Edit(provider, "按键设计", Enum.GetNames(typeof(GarretorBtPanel.BtPara)), (List<List<object>>)value) ?? value;
         }
     }
 }

@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing.Design;
 using System.Linq;
-using System.Windows.Forms;
-using System.Windows.Forms.Design;
 
 namespace RalmeNo
 {
@@ -21,16 +19,13 @@ namespace RalmeNo
 
         public override object EditValue(ITypeDescriptorContext context, IServiceProvider provider, object value)
         {
-            IWindowsFormsEditorService service = (IWindowsFormsEditorService)provider.GetService(typeof(IWindowsFormsEditorService));
-            using (GarretorListEditForm form = new GarretorListEditForm("文字列表", new string[] { "0", "中文", "English" }, (List<List<string>>)value))
+            List<List<object>> rows = GarretorListEditForm.Edit(provider, "文字列表", new string[] { "0", "中文", "English" }, (List<List<string>>)value);
+            if (rows == null)
             {
-                if (service.ShowDialog(form) != DialogResult.OK)
-                {
-                    return value;
-                }
-                // 空单元格返回 ""
-                return form.GetRows().Select(row => row.Select(cell => Convert.ToString(cell)).ToList()).ToList();
+                return value;
             }
+            // 空单元格返回 ""
+            return rows.Select(row => row.Select(cell => Convert.ToString(cell)).ToList()).ToList();
         }
     }
 }
