@@ -1,6 +1,7 @@
 using System;
 using System.Data;
 using System.IO;
+using System.Linq;
 using NPOI.HSSF.UserModel;
 using NPOI.SS.UserModel;
 using NPOI.XSSF.UserModel;
@@ -63,7 +64,7 @@ namespace RalmeNo.Tests
         {
             DataTable dt = ExcelProcess.ExcelToDataTable(WriteBook(new HSSFWorkbook(), "a.xls"));
 
-            Assert.Equal(new[] { "A", "B", "C", "D", "E" }, new[] { dt.Columns[0].ColumnName, dt.Columns[1].ColumnName, dt.Columns[2].ColumnName, dt.Columns[3].ColumnName, dt.Columns[4].ColumnName });
+            Assert.Equal(new[] { "A", "B", "C", "D", "E" }, dt.Columns.Cast<DataColumn>().Select(column => column.ColumnName));
             Assert.Equal(2, dt.Rows.Count);
             Assert.Equal(new object[] { "名称", "1.5", "[null]", DBNull.Value, "尾" }, dt.Rows[0].ItemArray);
             Assert.Equal("值", dt.Rows[1][0]);
@@ -76,7 +77,7 @@ namespace RalmeNo.Tests
 
             Assert.Equal(20, dt.Columns.Count);
             Assert.Equal(2, dt.Rows.Count);
-            Assert.Equal(new object[] { "名称", "1.5", "", DBNull.Value, "尾" }, new[] { dt.Rows[0][0], dt.Rows[0][1], dt.Rows[0][2], dt.Rows[0][3], dt.Rows[0][4] });
+            Assert.Equal(new object[] { "名称", "1.5", "", DBNull.Value, "尾" }, dt.Rows[0].ItemArray.Take(5));
             Assert.Equal("值", dt.Rows[1][0]);
         }
 
