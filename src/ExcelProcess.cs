@@ -375,9 +375,9 @@ namespace RalmeNo
                                     }
                                     break;
                                 default:
-                                    // Covers Boolean and Error cells too. Reading StringCellValue
-                                    // on those can throw, which is not caught inside this method.
-                                    m_dataRow[j] = cell.StringCellValue;
+                                    // Covers Boolean and Error cells too, which are stored as
+                                    // their text: TRUE, #DIV/0! and so on.
+                                    m_dataRow[j] = cell.ToString();
                                     break;
                                     
                             }
@@ -416,7 +416,7 @@ namespace RalmeNo
                     int cellCount = firstRow.LastCellNum; //一行最后一个cell的编号 即总的列数
                     if (isFirstRowColumn)
                     {
-                        for (int i = firstRow.FirstCellNum; i < cellCount; ++i)
+                        for (int i = 0; i < cellCount; ++i)
                         {
                             ICell cell = firstRow.GetCell(i);
 
@@ -431,6 +431,10 @@ namespace RalmeNo
                                     DataColumn column = new DataColumn(cellValue);
                                     data.Columns.Add(column);
                                 }
+                            }
+                            else
+                            {
+                                data.Columns.Add();
                             }
                         }
                         startRow = sheet.FirstRowNum + 1;
@@ -604,9 +608,9 @@ namespace RalmeNo
                 for (int index = 0; index < sheetCount; index++)
                 {
                     ISheet sheet = workbook.GetSheetAt(index);
-                    if (sheet == null) { msg = "表单中存在空页"; return false; }
+                    if (sheet == null) { msg = "表单中存在空页"; fs.Close(); workbook.Close(); return false; }
                     System.Data.DataTable sheetDataTable = getSheetData(sheet, isFirstRowColumn);
-                    if (sheetDataTable == null) { msg = "表单数据获取异常"; return false; }
+                    if (sheetDataTable == null) { msg = "表单数据获取异常"; fs.Close(); workbook.Close(); return false; }
                     if (sumDataTable != null)
                     {
                         foreach (DataRow row in sheetDataTable.Rows)

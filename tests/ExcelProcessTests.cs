@@ -2,6 +2,7 @@ using System;
 using System.Data;
 using System.IO;
 using System.Linq;
+using System.Windows.Forms;
 using NPOI.HSSF.UserModel;
 using NPOI.SS.UserModel;
 using NPOI.XSSF.UserModel;
@@ -24,7 +25,7 @@ namespace RalmeNo.Tests
         }
 
         /// <summary>
-        /// Row 0: "名称", 1.5, a blank cell, no cell, "尾". Row 1: "值".
+        /// Row 0: "名称", 1.5, a blank cell, no cell, "尾". Row 1: "值", true, #DIV/0!.
         /// </summary>
         private string WriteBook(IWorkbook book, string name)
         {
@@ -36,7 +37,10 @@ namespace RalmeNo.Tests
                 row.CreateCell(1).SetCellValue(1.5);
                 row.CreateCell(2);
                 row.CreateCell(4).SetCellValue("尾");
-                sheet.CreateRow(1).CreateCell(0).SetCellValue("值");
+                row = sheet.CreateRow(1);
+                row.CreateCell(0).SetCellValue("值");
+                row.CreateCell(1).SetCellValue(true);
+                row.CreateCell(2).SetCellErrorValue(FormulaError.DIV0.Code);
             }
             string path = Path.Combine(dir, name);
             using (FileStream fs = File.Create(path))
@@ -44,6 +48,23 @@ namespace RalmeNo.Tests
                 book.Write(fs);
             }
             return path;
+        }
+
+        /// <summary>
+        /// A failed read shows a message box, which would block the test: a timer closes it and the
+        /// test fails.
+        /// </summary>
+        private static T NoMessageBox<T>(Func<T> read)
+        {
+            bool shown = false;
+            using (Timer timer = new Timer { Interval = 500 })
+            {
+                timer.Tick += (sender, e) => { shown = true; foreach (Form form in Application.OpenForms.Cast<Form>().ToArray()) form.Close(); };
+                timer.Start();
+                T result = read();
+                Assert.False(shown, "显示了消息框");
+                return result;
+            }
         }
 
         private string ExportTable()
@@ -87,14 +108,14 @@ namespace RalmeNo.Tests
             foreach (string path in new[] { WriteBook(new HSSFWorkbook(), "b.xls"), WriteBook(new XSSFWorkbook(), "b.XLSX") })
             {
                 string msg;
-                DataSet ds = ExcelProcess.ExcelToDataSet(path, out msg);
+                DataSet ds = NoMessageBox(() => ExcelProcess.ExcelToDataSet(path, out msg));
 
                 Assert.Equal(2, ds.Tables.Count);
                 Assert.Equal("乙", ds.Tables[1].TableName);
                 DataTable dt = ds.Tables["甲"];
                 Assert.Equal(5, dt.Columns.Count);
                 Assert.Equal(new object[] { "名称", "1.5", "", DBNull.Value, "尾" }, dt.Rows[0].ItemArray);
-                Assert.Equal("值", dt.Rows[1][0]);
+                Assert.Equal(new object[] { "值", "TRUE", "#DIV/0!" }, dt.Rows[1].ItemArray.Take(3));
             }
         }
 
@@ -144,6 +165,24 @@ namespace RalmeNo.Tests
             Assert.Equal("名称", dt.Columns[1].ColumnName);
             Assert.Equal(2, dt.Rows.Count);
             Assert.Equal(new object[] { "2", "阀" }, dt.Rows[1].ItemArray);
+
+            // 表头有空单元格：列仍按单元格位置对齐
+            HSSFWorkbook book = new HSSFWorkbook();
+            ISheet sheet = book.CreateSheet("数据");
+            sheet.CreateRow(0).CreateCell(1).SetCellValue("编号");
+            sheet.GetRow(0).CreateCell(3).SetCellValue("名称");
+            sheet.CreateRow(1).CreateCell(3).SetCellValue("泵");
+            string path = Path.Combine(dir, "gap.xls");
+            using (FileStream fs = File.Create(path))
+            {
+                book.Write(fs);
+            }
+            dt = null;
+
+            Assert.True(NoMessageBox(() => new ExcelProcess().ReadExcel(path, true, ref dt, ref msg)));
+
+            Assert.Equal(4, dt.Columns.Count);
+            Assert.Equal("泵", dt.Rows[0]["名称"]);
         }
 
         [Fact]
