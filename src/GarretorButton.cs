@@ -8,7 +8,7 @@ namespace RalmeNo
 {
     /// <summary>
     /// Button whose off and on captions come from TextList row TextNumber and the row after it.
-    /// Every instance is kept in GarretorButtonList and never removed, even after Dispose.
+    /// Every instance is kept in GarretorButtonList until it is disposed.
     /// </summary>
     public class GarretorButton : PLCAP.PLCButton, garretorUIInterface
     {
@@ -73,9 +73,11 @@ namespace RalmeNo
                         && this.TextList.StringList[TextNumber][num+1] != "")
                     {
                         this.OffShowText = this.TextList.StringList[TextNumber][num+1];
-                        // The on text is read from row TextNumber + 1, and only row TextNumber's
-                        // length is checked. TextNumber set to the last row throws here.
-                        this.OnShowText = this.TextList.StringList[TextNumber + 1][num + 1];
+                        // The on text is read from row TextNumber + 1, where that row has the column.
+                        if (this.TextList.StringList.Count > TextNumber + 1 && this.TextList.StringList[TextNumber + 1].Count > (num + 1))
+                        {
+                            this.OnShowText = this.TextList.StringList[TextNumber + 1][num + 1];
+                        }
                     }
 
                 }
@@ -92,6 +94,10 @@ namespace RalmeNo
             if (disposing && (components != null))
             {
                 components.Dispose();
+            }
+            if (disposing)
+            {
+                GarretorButtonList.Remove(this);
             }
             base.Dispose(disposing);
         }

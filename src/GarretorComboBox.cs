@@ -9,7 +9,7 @@ namespace RalmeNo
 {
     /// <summary>
     /// Drop-down whose items come from one TextList cell, split on '\n'. Every instance is kept in
-    /// GarretorComboBoxList and never removed.
+    /// GarretorComboBoxList until it is disposed.
     /// </summary>
     public class GarretorComboBox : PLCAP.PLCComboBox, garretorUIInterface
     {
@@ -103,6 +103,10 @@ namespace RalmeNo
             if (disposing && (components != null))
             {
                 components.Dispose();
+            }
+            if (disposing)
+            {
+                GarretorComboBoxList.Remove(this);
             }
             base.Dispose(disposing);
         }

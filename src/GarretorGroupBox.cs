@@ -8,7 +8,7 @@ namespace RalmeNo
 {
     /// <summary>
     /// Group box whose caption comes from TextList row TextNumber, column language + 1. Every
-    /// instance is kept in GarretorGroupBoxList and never removed.
+    /// instance is kept in GarretorGroupBoxList until it is disposed.
     /// </summary>
     public class GarretorGroupBox : System.Windows.Forms.GroupBox, garretorUIInterface
     {
@@ -88,6 +88,10 @@ namespace RalmeNo
             if (disposing && (components != null))
             {
                 components.Dispose();
+            }
+            if (disposing)
+            {
+                GarretorGroupBoxList.Remove(this);
             }
             base.Dispose(disposing);
         }

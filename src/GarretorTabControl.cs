@@ -12,7 +12,7 @@ namespace RalmeNo
 
         /// <summary>
         /// Every instance from either constructor is added here, so code elsewhere can reach all
-        /// tab controls. Dispose does not remove entries.
+        /// tab controls. Dispose removes the entry.
         /// </summary>
         public static List<GarretorTabControl> GarretorTabControlList = new List<GarretorTabControl>();
 
@@ -68,8 +68,8 @@ namespace RalmeNo
         {
             if (num < 2)
             {
-                // Only row TextNumber is checked here, but page i reads row TextNumber + i, so the
-                // table needs one row per page starting at TextNumber.
+                // Page i reads row TextNumber + i; a page without such a row or column keeps its
+                // caption.
                 if (TextList != null && TextList.StringList != null && TextList.StringList.Count > TextNumber && TextList.StringList[TextNumber].Count > num + 1)
                 {
                     int i = 0;
@@ -77,7 +77,10 @@ namespace RalmeNo
                     {
                         // Column num + 1 holds the caption, so language 0 reads column 1 and
                         // language 1 reads column 2. Pages take rows in Controls order.
-                        item.Text = TextList.StringList[TextNumber + i][num + 1];
+                        if (TextList.StringList.Count > TextNumber + i && TextList.StringList[TextNumber + i].Count > num + 1)
+                        {
+                            item.Text = TextList.StringList[TextNumber + i][num + 1];
+                        }
                         i++;
                     }
                 }
@@ -116,6 +119,10 @@ namespace RalmeNo
             if (disposing && (components != null))
             {
                 components.Dispose();
+            }
+            if (disposing)
+            {
+                GarretorTabControlList.Remove(this);
             }
             base.Dispose(disposing);
         }

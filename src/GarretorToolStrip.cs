@@ -11,7 +11,7 @@ namespace RalmeNo
         #region 字段&属性
 
         /// <summary>
-        /// The constructors add every instance to this list, and Dispose does not remove it.
+        /// The constructors add every instance to this list, and Dispose removes it.
         /// </summary>
         public static List<GarretorToolStrip> GarretorToolStripList = new List<GarretorToolStrip>();
 
@@ -64,8 +64,8 @@ namespace RalmeNo
         {
             if (num < 2)
             {
-                // Only row TextNumber is checked. Every counted item needs its own row from
-                // TextNumber onward, and each of those rows is indexed at num + 1.
+                // Every counted item takes its own row from TextNumber onward, read at num + 1;
+                // an item without such a row or column keeps its text.
                 if (TextList != null && TextList.StringList != null && TextList.StringList.Count > TextNumber && TextList.StringList[TextNumber].Count > num + 1)
                 {
                     int i = 0;
@@ -75,7 +75,10 @@ namespace RalmeNo
                         // skipped and do not advance i.
                         if (item.GetType() == typeof(ToolStripSplitButton) | item.GetType() == typeof(ToolStripButton))
                         {
-                            item.Text = TextList.StringList[TextNumber + i][num + 1];
+                            if (TextList.StringList.Count > TextNumber + i && TextList.StringList[TextNumber + i].Count > num + 1)
+                            {
+                                item.Text = TextList.StringList[TextNumber + i][num + 1];
+                            }
                             i++;
                             if (item.GetType() == typeof(ToolStripSplitButton))
                             {
@@ -84,7 +87,10 @@ namespace RalmeNo
                                 {
                                     if (item1.GetType() == typeof(ToolStripMenuItem))
                                     {
-                                        item1.Text = TextList.StringList[TextNumber + i][num + 1];
+                                        if (TextList.StringList.Count > TextNumber + i && TextList.StringList[TextNumber + i].Count > num + 1)
+                                        {
+                                            item1.Text = TextList.StringList[TextNumber + i][num + 1];
+                                        }
                                         i++;
                                     }
                                 }
@@ -125,6 +131,10 @@ namespace RalmeNo
             if (disposing && (components != null))
             {
                 components.Dispose();
+            }
+            if (disposing)
+            {
+                GarretorToolStripList.Remove(this);
             }
             base.Dispose(disposing);
         }

@@ -34,6 +34,15 @@ namespace RalmeNo.Tests
             button.TextNumber = 0;
             button.SetMyStyle(1);
             Assert.Equal("Start", button.Text);
+
+            // 最后一行：没有开文字，保留当前开文字
+            button.TextList = Texts("0|说明|Note", "1|启动|Start", "2|停止");
+            button.TextNumber = 2;
+            button.SetMyStyle(0);
+            Assert.Equal(new[] { "停止", "Stop" }, new[] { button.OffShowText, button.OnShowText });
+
+            button.Dispose();
+            Assert.DoesNotContain(button, GarretorButton.GarretorButtonList);
         }
 
         [Fact]
@@ -46,6 +55,9 @@ namespace RalmeNo.Tests
             Assert.Equal(new object[] { "手动", "自动" }, comboBox.Items.Cast<object>());
             comboBox.Language = LanguageEnum.English;
             Assert.Equal(new object[] { "Manual", "Auto" }, comboBox.Items.Cast<object>());
+
+            comboBox.Dispose();
+            Assert.DoesNotContain(comboBox, GarretorComboBox.GarretorComboBoxList);
         }
 
         [Fact]
@@ -59,6 +71,9 @@ namespace RalmeNo.Tests
             Assert.Equal("操作", groupBox.Text);
             groupBox.Language = LanguageEnum.English;
             Assert.Equal("Operation", groupBox.Text);
+
+            groupBox.Dispose();
+            Assert.DoesNotContain(groupBox, GarretorGroupBox.GarretorGroupBoxList);
         }
 
         [Fact]
@@ -67,12 +82,16 @@ namespace RalmeNo.Tests
             GarretorTabControl tabControl = new GarretorTabControl();
             tabControl.TabPages.Add(new TabPage());
             tabControl.TabPages.Add(new TabPage());
+            tabControl.TabPages.Add(new TabPage("报警"));
             tabControl.TextList = Texts("0|主页|Home", "1|参数|Settings");
 
             tabControl.Language = LanguageEnum.Chinese;
-            Assert.Equal(new[] { "主页", "参数" }, tabControl.TabPages.Cast<TabPage>().Select(page => page.Text));
+            Assert.Equal(new[] { "主页", "参数", "报警" }, tabControl.TabPages.Cast<TabPage>().Select(page => page.Text));
             tabControl.Language = LanguageEnum.English;
-            Assert.Equal(new[] { "Home", "Settings" }, tabControl.TabPages.Cast<TabPage>().Select(page => page.Text));
+            Assert.Equal(new[] { "Home", "Settings", "报警" }, tabControl.TabPages.Cast<TabPage>().Select(page => page.Text));
+
+            tabControl.Dispose();
+            Assert.DoesNotContain(tabControl, GarretorTabControl.GarretorTabControlList);
         }
 
         [Fact]
@@ -83,15 +102,19 @@ namespace RalmeNo.Tests
             ToolStripLabel label = new ToolStripLabel("不变");
             ToolStripSplitButton splitButton = new ToolStripSplitButton("x");
             ToolStripMenuItem menuItem = new ToolStripMenuItem("x");
-            splitButton.DropDownItems.Add(menuItem);
+            ToolStripMenuItem lastItem = new ToolStripMenuItem("无行");
+            splitButton.DropDownItems.AddRange(new ToolStripItem[] { menuItem, lastItem });
             toolStrip.Items.AddRange(new ToolStripItem[] { button, label, splitButton });
             toolStrip.TextList = Texts("0|说明|Note", "1|语言|Language", "2|文件|File", "3|打开|Open");
             toolStrip.TextNumber = 1;
 
             toolStrip.Language = LanguageEnum.Chinese;
-            Assert.Equal(new[] { "语言", "不变", "文件", "打开" }, new[] { button.Text, label.Text, splitButton.Text, menuItem.Text });
+            Assert.Equal(new[] { "语言", "不变", "文件", "打开", "无行" }, new[] { button.Text, label.Text, splitButton.Text, menuItem.Text, lastItem.Text });
             toolStrip.Language = LanguageEnum.English;
-            Assert.Equal(new[] { "Language", "不变", "File", "Open" }, new[] { button.Text, label.Text, splitButton.Text, menuItem.Text });
+            Assert.Equal(new[] { "Language", "不变", "File", "Open", "无行" }, new[] { button.Text, label.Text, splitButton.Text, menuItem.Text, lastItem.Text });
+
+            toolStrip.Dispose();
+            Assert.DoesNotContain(toolStrip, GarretorToolStrip.GarretorToolStripList);
         }
 
         [Fact]
