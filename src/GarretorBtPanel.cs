@@ -92,7 +92,7 @@ namespace RalmeNo
                 _Language = value;
                 if (mLanguage != (int)_Language)
                 {
-                    SetLanguge((int)_Language);
+                    SetLanguage((int)_Language);
                 }
             }
         }
@@ -165,9 +165,7 @@ namespace RalmeNo
                             btn.OnShowText = Convert.ToString(list[(int)BtPara.TextOn + 2 * (int)_Language]);
                             btn.Door = Convert.ToBoolean(Convert.ToInt32(list[(int)BtPara.Door]));
                             btn.Manual = Convert.ToBoolean(Convert.ToInt32(list[(int)BtPara.Manual]));
-                            // The authority value is narrowed to Int16 before being cast to the
-                            // user enum.
-                            btn.UserNum = (PLCAP.Module1._User)(Int16)Convert.ToInt32(list[(int)BtPara.Authority]);
+                            btn.UserNum = (PLCAP.Module1._User)Convert.ToInt32(list[(int)BtPara.Authority]);
                             btn.Name = Convert.ToString(list[(int)BtPara.Name]);
                             btn.DoorNum = 0;
                             btn.ManualNum = 0;
@@ -235,7 +233,7 @@ namespace RalmeNo
         /// at the same grid cell. Values of 2 or more only show a message and leave mLanguage
         /// unchanged.
         /// </summary>
-        private void SetLanguge(int num)
+        private void SetLanguage(int num)
         {
             try
             {
@@ -247,11 +245,11 @@ namespace RalmeNo
                         // throws and the loop stops part way.
                         foreach (PLCAP.PLCButton btn in this.Controls)
                         {
-                            int x = this.GetRow(btn);
-                            int y = this.GetColumn(btn);
+                            int row = this.GetRow(btn);
+                            int column = this.GetColumn(btn);
                             foreach (List<object> list in this.BtList)
                             {
-                                if (x==Convert.ToInt32(list[(int)BtPara.Row]) && y== Convert.ToInt32(list[(int)BtPara.Column]))
+                                if (row==Convert.ToInt32(list[(int)BtPara.Row]) && column== Convert.ToInt32(list[(int)BtPara.Column]))
                                 {
                                     btn.OffShowText = Convert.ToString(list[(int)BtPara.TextOff + 2 * (int)_Language]);
                                     btn.OnShowText = Convert.ToString(list[(int)BtPara.TextOn + 2 * (int)_Language]);
