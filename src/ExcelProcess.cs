@@ -1,7 +1,6 @@
 using NPOI.HSSF.UserModel;
 using NPOI.SS.UserModel;
 using NPOI.XSSF.UserModel;
-using PLCAP;
 using System;
 using System.Data;
 using System.IO;
@@ -194,7 +193,6 @@ namespace RalmeNo
             DataTable m_dt = new DataTable();
             // The extension is lower-cased so ".XLSX" and ".xlsx" take the same branch.
             string fileExt = Path.GetExtension(filePath).ToLower();
-            string fileName = Path.GetFileName(filePath).ToLower();
             try
             {
                 ISheet sheet = null;//Sheet
