@@ -73,7 +73,7 @@ namespace RalmeNo
                     {
                         // Only these exact types use up a row. Subclasses and other item kinds are
                         // skipped and do not advance i.
-                        if (item.GetType() == typeof(ToolStripSplitButton) | item.GetType() == typeof(ToolStripButton))
+                        if (item.GetType() == typeof(ToolStripSplitButton) || item.GetType() == typeof(ToolStripButton))
                         {
                             if (TextList.StringList.Count > TextNumber + i && TextList.StringList[TextNumber + i].Count > num + 1)
                             {
@@ -83,13 +83,13 @@ namespace RalmeNo
                             if (item.GetType() == typeof(ToolStripSplitButton))
                             {
                                 ToolStripSplitButton toolStripSplitButton = (ToolStripSplitButton)item;
-                                foreach (ToolStripItem item1 in toolStripSplitButton.DropDownItems)
+                                foreach (ToolStripItem dropDownItem in toolStripSplitButton.DropDownItems)
                                 {
-                                    if (item1.GetType() == typeof(ToolStripMenuItem))
+                                    if (dropDownItem.GetType() == typeof(ToolStripMenuItem))
                                     {
                                         if (TextList.StringList.Count > TextNumber + i && TextList.StringList[TextNumber + i].Count > num + 1)
                                         {
-                                            item1.Text = TextList.StringList[TextNumber + i][num + 1];
+                                            dropDownItem.Text = TextList.StringList[TextNumber + i][num + 1];
                                         }
                                         i++;
                                     }
