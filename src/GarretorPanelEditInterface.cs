@@ -18,7 +18,7 @@ namespace RalmeNo
 
         public override object EditValue(ITypeDescriptorContext context, IServiceProvider provider, object value)
         {
-            return (object)GarretorListEditForm.Edit(provider, "按键设计", Enum.GetNames(typeof(GarretorBtPanel.BtPara)), (List<List<object>>)value) ?? value;
+            return GarretorListEditForm.Edit(provider, "按键设计", Enum.GetNames(typeof(GarretorBtPanel.BtPara)), (List<List<object>>)value) ?? value;
         }
     }
 }
